@@ -1,6 +1,7 @@
 #region using
 
 using System.Web.UI;
+using System.Web.UI.WebControls;
 using System.Collections;
 using System.Text;
 

@@ -1,0 +1,12 @@
+Clk_pos_width = 60;
+Clk_pos_height = 60;
+Clk_pos_L = 760;
+Clk_pos_T = 290;
+Clk_image_T = 230;
+Clk_image_L = 700;
+Clk_zIndex = 3;
+Clk_image = 'images/clock.gif';
+Clk_image_L_offset = 0;
+Clk_image_T_offset = 0;
+Clk_image_W_offset = 0;
+Clk_image_H_offset = 0;
