@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
-using Xunit;
 
 namespace TorsaVel.Lib.Tests
 {
@@ -77,7 +76,4 @@ namespace TorsaVel.Lib.Tests
 				File.Delete(Path.Combine(WwwRoot, Path.GetFileName(page)));
 		}
 	}
-
-	[CollectionDefinition("site")]
-	public class SiteCollection : ICollectionFixture<SiteFixture> { }
 }

@@ -8,7 +8,7 @@ namespace TorsaVel.Lib.Tests
 	public class SiteTests
 	{
 		readonly SiteFixture site;
-		public SiteTests(SiteFixture site) { this.site = site; }
+		public SiteTests(BrowserFixture browser) { site = browser.Site; }
 
 		[Fact]
 		public void FeaturesRendersItsTestsAndTheBrowserCapabilities()

@@ -7,6 +7,7 @@
 	{
 		// in markup an Onload attribute is taken as the control's Load event
 		dialog1.Onload = "demo_log('dialog1 onload');";
+		Response.Cache.SetCacheability(HttpCacheability.NoCache);
 
 		CIFrame_ frame = new CIFrame_();
 		frame.Id = "iframe1"; frame.Scr = "include/dialog.htm"; frame.Scrolling = true;
@@ -29,6 +30,8 @@
 			var log = document.getElementById('log');
 			log.innerHTML += message + '<br>';
 		}
+		function cal1_date(calendar) { demo_log('cal1 date ' + calendar.selectedDate.toDateString()); }
+		function cal1_month(calendar) { demo_log('cal1 month ' + (calendar.month + 1) + '/' + calendar.year); }
 	</script>
 </head>
 <body>
@@ -66,8 +69,14 @@
 <tv:CDialogBtn ID="dlgbtn1" runat="server" Text="Dialog button" Onclick="demo_log(this.id)" style="position:absolute; left:230px; top:210px" />
 
 <tv:CComboBox ID="combo1" runat="server" MaxListHeight="60" OnChange="demo_log('combo1 change')" style="position:absolute; left:10px; top:250px" />
+<script type="text/javascript">
+	// the combo box's list holds the page's own options
+	var combo1_items = ['Berlin', 'London', 'Madrid', 'Paris', 'Rome', 'Vienna'];
+	for (var i = 0; i < combo1_items.length; i++)
+		document.getElementById('lstcombo1').options.add(new Option(combo1_items[i], combo1_items[i]));
+</script>
 
-<tv:CCalendar ID="cal1" runat="server" OnDateUpdate="demo_log(this.id)" OnMonthUpdate="demo_log(this.id)" style="position:absolute; left:10px; top:300px" />
+<tv:CCalendar ID="cal1" runat="server" OnDateUpdate="cal1_date(this)" OnMonthUpdate="cal1_month(this)" style="position:absolute; left:10px; top:300px" />
 
 <tv:CDialog ID="dialog1" runat="server" Title="A dialog" Text="#include file='include/dialog.htm'" Width="220" Height="120"
 	OnPreClose="demo_log('dialog1 preclose');" OnClose="demo_log('dialog1 close');"

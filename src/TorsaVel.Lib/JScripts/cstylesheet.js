@@ -1,0 +1,6 @@
+// TorsaVel.Lib: style helpers.
+
+function CStylesheet_backgroundImage(element, image)
+{
+	element.style.backgroundImage = 'url(' + image + ')';
+}
