@@ -1,13 +1,24 @@
 <%@ Page Language="C#" %>
 <%@ Register TagPrefix="tv" Namespace="TorsaVel.Lib.Controls" Assembly="TorsaVel.Lib" %>
+<%@ Register TagPrefix="tvs" Namespace="TorsaVel.Lib.Controls.CStorage" Assembly="TorsaVel.Lib" %>
 <%@ Import Namespace="TorsaVel.Lib.Controls" %>
+<%@ Import Namespace="System.Configuration" %>
+<%@ Import Namespace="System.Data" %>
+<%@ Import Namespace="System.Data.SqlClient" %>
 <script runat="server">
+	string connectionString;
+
 	// CIFrame_'s Id is taken as Control.ID in markup, so the iframes are added here
 	void Page_Load(object sender, EventArgs e)
 	{
 		// in markup an Onload attribute is taken as the control's Load event
 		dialog1.Onload = "demo_log('dialog1 onload');";
 		Response.Cache.SetCacheability(HttpCacheability.NoCache);
+
+		// CStorage takes its connection string from the session; its SqlString asks the database for the sql_id
+		connectionString = Environment.ExpandEnvironmentVariables(ConfigurationManager.AppSettings["CStorage.ConnectionString"]);
+		Session["storage1__connectionString"] = connectionString;
+		storage1.SqlString = "select * from city";
 
 		CIFrame_ frame = new CIFrame_();
 		frame.Id = "iframe1"; frame.Scr = "include/dialog.htm"; frame.Scrolling = true;
@@ -20,6 +31,25 @@
 		frame.Left = 450; frame.Top = 400; frame.Zindex = 2;
 		frames1.CIFrameCollection.Add(frame);
 	}
+
+	// a change on the server: the row changes and the new datecode makes open pages load the table again
+	void visit_Click(object sender, EventArgs e)
+	{
+		using (SqlConnection connection = new SqlConnection(connectionString))
+		{
+			connection.Open();
+			new SqlCommand("update city set visitors = visitors + 1 where city_id = 1", connection).ExecuteNonQuery();
+		}
+		storage1.update_datecode();
+	}
+
+	void Page_PreRender(object sender, EventArgs e)
+	{
+		DataTable city = new DataTable();
+		new SqlDataAdapter(storage1.SqlString, connectionString).Fill(city);
+		storage1.write_JS_Datatable(city);
+		storage1.write_JS_Datecode();
+	}
 </script>
 <!DOCTYPE html>
 <html>
@@ -29,6 +59,12 @@
 		function demo_log(message) {
 			var log = document.getElementById('log');
 			log.innerHTML += message + '<br>';
+		}
+		function storage1_auto_update() {
+			var html = '<tr><th>' + storage1_dt.columns.split(delim1A).join('</th><th>') + '</th></tr>';
+			for (var i = 0; i < storage1_dt.rows.length; i++)
+				html += '<tr><td>' + storage1_dt.rows[i].split(delim1A).join('</td><td>') + '</td></tr>';
+			document.getElementById('storage1_table').innerHTML = html;
 		}
 		function cal1_date(calendar) { demo_log('cal1 date ' + calendar.selectedDate.toDateString()); }
 		function cal1_month(calendar) { demo_log('cal1 month ' + (calendar.month + 1) + '/' + calendar.year); }
@@ -86,6 +122,10 @@
 <tv:CClock ID="clock1" runat="server" Width="120" Height="120" Image="images/clock.gif" style="position:absolute; left:700px; top:230px; z-index:3" />
 
 <tv:CIFrame ID="frames1" runat="server" />
+
+<tvs:CStorage ID="storage1" runat="server" Interval="2000" />
+<asp:Button ID="visit" runat="server" Text="Visit Berlin" OnClick="visit_Click" style="position:absolute; left:700px; top:370px" />
+<table id="storage1_table" border="1" style="position:absolute; left:700px; top:400px; font-family:Verdana; font-size:8pt"></table>
 
 <div style="position:absolute; left:300px; top:300px; width:120px; font-family:Verdana; font-size:8pt">Log:<div id="log"></div></div>
 
