@@ -235,7 +235,7 @@ namespace TorsaVel.Lib.Controls.CStorage
             }
             if (i != -1)
             {
-                dataEntity = journals[i];
+                dataEntity = journals[i + 1];
                 string[] jnlLines = dataEntity.Split('\u001B');
 
                 string[] columns = jnlLines[0].Split('\u001A');
