@@ -71,6 +71,12 @@ namespace TorsaVel.Lib.Tests
 			Assert.Empty(extracted.Tables["absent"].Rows);
 		}
 
+		static bool Stale(IWebElement element)
+		{
+			try { return !element.Enabled; }
+			catch (StaleElementReferenceException) { return true; }
+		}
+
 		[Fact]
 		public void OpenPagePicksUpAChangeOnTheServer()
 		{
@@ -81,11 +87,15 @@ namespace TorsaVel.Lib.Tests
 
 			browser.Driver.SwitchTo().NewWindow(WindowType.Tab);
 			browser.Open("default.aspx");
-			browser.Find("visit").Click();
+			IWebElement visit = browser.Find("visit");
+			visit.Click();
+			DateTime until = DateTime.Now.AddSeconds(10);
+			while (!Stale(visit) && DateTime.Now < until)	// the postback's page has replaced this one
+				System.Threading.Thread.Sleep(100);
 			browser.Driver.Close();
 			browser.Driver.SwitchTo().Window(page);
 
-			DateTime until = DateTime.Now.AddSeconds(10);
+			until = DateTime.Now.AddSeconds(10);
 			while (berlin() == visitors.ToString() && DateTime.Now < until)
 				System.Threading.Thread.Sleep(200);
 			Assert.Equal((visitors + 1).ToString(), berlin());
