@@ -81,7 +81,9 @@ namespace TorsaVel.Lib.Tests
 		public void OpenPagePicksUpAChangeOnTheServer()
 		{
 			browser.Open("default.aspx");
-			Func<string> berlin = () => browser.Driver.FindElement(By.XPath("//table[@id='storage1_table']//td[text()='Berlin']/following-sibling::td")).Text;
+			// read in one step: the page redraws the table when it loads it again
+			Func<string> berlin = () => (string)browser.Script("var cells = document.querySelectorAll('#storage1_table td');" +
+				"for (var i = 0; i < cells.length; i++) if (cells[i].textContent == 'Berlin') return cells[i + 1].textContent;");
 			int visitors = int.Parse(berlin());
 			string page = browser.Driver.CurrentWindowHandle;
 
