@@ -12,7 +12,6 @@ namespace TorsaVel.Lib.Tests
 	public class SiteFixture : IDisposable
 	{
 		public readonly string Root, WwwRoot, BaseUrl;
-		public readonly int SqlPort;
 		readonly Process site;
 		readonly string[] testPages;
 
@@ -27,12 +26,11 @@ namespace TorsaVel.Lib.Tests
 				File.Copy(page, Path.Combine(WwwRoot, Path.GetFileName(page)), true);
 
 			int port = FreePort();
-			SqlPort = FreePort();
 			BaseUrl = "http://127.0.0.1:" + port + "/";
 			var start = new ProcessStartInfo("setsid", "bash " + Path.Combine(Root, "example", "run")) { UseShellExecute = false };
 			start.EnvironmentVariables["PORT"] = port.ToString();
 			start.EnvironmentVariables["FCGI_PORT"] = FreePort().ToString();
-			start.EnvironmentVariables["SQL_PORT"] = SqlPort.ToString();
+			start.EnvironmentVariables["SQL_PORT"] = FreePort().ToString();
 			site = Process.Start(start);
 
 			DateTime until = DateTime.Now.AddMinutes(3);

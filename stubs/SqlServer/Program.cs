@@ -149,11 +149,7 @@ namespace SqlServerStandIn
 			int pos = BitConverter.ToInt32(message, 0);
 			int nameLength = BitConverter.ToUInt16(message, pos);
 			pos += 2;
-			string procedure = "10";
-			if (nameLength == 0xFFFF)
-				procedure = BitConverter.ToUInt16(message, pos).ToString();
-			else
-				procedure = Encoding.Unicode.GetString(message, pos, nameLength * 2);
+			string procedure = nameLength == 0xFFFF ? BitConverter.ToUInt16(message, pos).ToString() : Encoding.Unicode.GetString(message, pos, nameLength * 2);
 			pos += (nameLength == 0xFFFF ? 2 : nameLength * 2) + 2;	// option flags
 
 			try

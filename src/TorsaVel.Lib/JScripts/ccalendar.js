@@ -2,7 +2,6 @@
 // of the 1st; today and holidays (CCalendar_holidays, from the nationality's script) are marked.
 var CCalendar_onloads = CCommon_onloads();
 var CCalendar_calendars = {};
-var ctrlImagePath;
 
 function CCalendar_onload(id, onDateUpdate, onMonthUpdate)
 {

@@ -3,7 +3,6 @@
 // group's menu bar there. Each group keeps its own copy of the items, since the next group's DScript
 // refills the preloads.
 var CMenuGroup_preloads = [];
-var cMenuGroupImagePath = '';
 
 function CMenu(title, action, toolTip, width, separator, indicatorType, indicatorValue, radioGroup)
 {
