@@ -46,10 +46,16 @@ namespace TorsaVel.Lib.Tests
 			Assert.StartsWith("storage1_dt = new CDataTable();", table);
 			Assert.Contains("storage1_dt.sql_id = " + sqlId + ";", table);
 			Assert.Contains("storage1_dt.columns = 'city_id' + delim1A + 'name' + delim1A + 'visitors';", table);
-			Assert.Contains("storage1_dt.rows[1] = '2' + delim1A + 'St. John\\'s' + delim1A + '20';", table);
+			Assert.Contains("storage1_dt.rows[1] = '2' + delim1A + 'St. John\\u0027s' + delim1A + '20';", table);
 			string datecode = Regex.Match(table, "storage1_dt.datecode = '(\\d+)';").Groups[1].Value;
 			Assert.Equal("if(CStorage_onloads != null) CStorage_datecode_comparator('storage1', '" + datecode + "');",
 				browser.Site.Get("TorsaVel.Lib/DScripts/storage1_datecode.0.0." + sqlId + ".js").Trim());
+
+			string value = "C:\\temp\\\n</script>'\"";
+			sqlId = Value(browser.Site.Get("cstorage_test.aspx?sql=select+value&value=" + Uri.EscapeDataString(value)), "sqlid");
+			table = browser.Site.Get("TorsaVel.Lib/DScripts/teststorage.0.0." + sqlId + ".js");
+			browser.Open("default.aspx");
+			Assert.Equal(value, browser.Script("var CStorage_onloads = null; eval(arguments[0]); return teststorage_dt.rows[0];", table));
 		}
 
 		[Fact]

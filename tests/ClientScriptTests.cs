@@ -31,6 +31,11 @@ namespace TorsaVel.Lib.Tests
 			MenuEntry("Open").Click();
 			Assert.Contains("File/Open", browser.Log);
 			Assert.Empty(browser.Driver.FindElements(By.ClassName("xmenu_popup")));
+
+			browser.Open("quotes.aspx");
+			browser.Driver.FindElement(By.XPath("//span[text()=\"Tom's\"]")).Click();
+			browser.Driver.FindElement(By.XPath("//span[text()=\"Say 'hi'\"]")).Click();
+			Assert.Equal("Tom's \\ menu", browser.Log);
 		}
 
 		[Fact]
@@ -56,6 +61,11 @@ namespace TorsaVel.Lib.Tests
 			browser.Driver.FindElement(By.XPath("//span[@class='tab' and text()='Second']")).Click();
 			Assert.Equal("Second tab from an include file: it's \"quoted\".", panel.Text);
 			Assert.EndsWith("tab Second\ntab group", browser.Log);
+
+			browser.Open("quotes.aspx");
+			browser.Driver.FindElement(By.XPath("//span[contains(@class, 'tab') and text()=\"Tom's\"]")).Click();
+			Assert.Equal("It's Tom's", browser.Driver.FindElement(By.ClassName("tab_panel")).Text);
+			Assert.Equal("Tom's tab\ngroup's", browser.Log);
 		}
 
 		[Fact]
@@ -99,6 +109,12 @@ namespace TorsaVel.Lib.Tests
 			Assert.Contains("imgbtn1", browser.Log);
 			Assert.DoesNotContain("imgbtn2", browser.Log);
 			Assert.Contains("btn_disabled.gif", browser.Find("imgbtn2").GetCssValue("background-image"));
+
+			browser.Open("quotes.aspx");
+			Assert.Equal("Don't", browser.Find("imgbtn3").GetAttribute("value"));
+			Assert.Equal("Say \"hi\"", browser.Find("imgbtn3").GetAttribute("title"));
+			browser.Find("imgbtn3").Click();
+			Assert.Equal("it's me", browser.Log);
 		}
 
 		[Fact]
@@ -106,6 +122,11 @@ namespace TorsaVel.Lib.Tests
 		{
 			browser.Find("dlgbtn1").Click();
 			Assert.EndsWith("dlgbtn1", browser.Log);
+
+			browser.Open("quotes.aspx");
+			Assert.Equal("Don't", browser.Find("dlgbtn2").GetAttribute("value"));
+			browser.Find("dlgbtn2").Click();
+			Assert.Equal("it's", browser.Log);
 		}
 
 		[Fact]
@@ -170,6 +191,12 @@ namespace TorsaVel.Lib.Tests
 				Assert.Equal(log, browser.Log);
 			ByXPath("//input[@name='cal1_date_" + (int)month.DayOfWeek + "']").Click();
 			Assert.EndsWith("cal1 date " + month.ToString("ddd MMM dd yyyy", System.Globalization.CultureInfo.InvariantCulture), browser.Log);
+
+			browser.Open("quotes.aspx");
+			Assert.Equal(DateTime.Today.ToString("MMMM", new System.Globalization.CultureInfo("de-DE")), value("cal2_month"));
+			Assert.Equal("Son", ByXPath("//table[@id='cal2']//th").Text);
+			ByXPath("//img[@onclick='CCalendar_nextMonth(\"cal2\")']").Click();
+			Assert.Equal("month", browser.Log);
 		}
 
 		[Fact]

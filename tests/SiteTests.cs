@@ -44,17 +44,17 @@ namespace TorsaVel.Lib.Tests
 			string page = site.Get("default.aspx");
 			Assert.Contains("src='/torsavel.lib/dscripts/.default.menu1.js'", page);
 			Assert.Contains("<script language='JavaScript'>\r\n\tCMenuGroupRendering();", page);
-			Assert.Contains("CTabGroupRendering('120px', '400px', 'demo_log(\"tab group\")');", page);
+			Assert.Contains("CTabGroupRendering('120px', '400px', 'demo_log(\\\"tab group\\\")');", page);
 
 			string menu = site.Get("torsavel.lib/dscripts/.default.menu1.js").Replace("\r\n", "\n");
 			Assert.StartsWith("CMenuGroup_preloads.length = 0;", menu);
-			Assert.Contains("subcMenu = new CMenu('report.txt', 'demo_log(\"File/Recent/report.txt\")', '', 130, false, 'None', false, '');\ncMenu.cMenuCol[1].cMenuCol[0] = subcMenu;", menu);
+			Assert.Contains("subcMenu = new CMenu('report.txt', 'demo_log(\\\"File/Recent/report.txt\\\")', '', 130, false, 'None', false, '');\ncMenu.cMenuCol[1].cMenuCol[0] = subcMenu;", menu);
 			Assert.Contains("subcMenu = new CMenu('', '', '', 130, true, 'None', false, '');", menu);
 			Assert.Contains("new CMenu('Small', '', '', 130, false, 'Radio', true, 'size');", menu);
 			Assert.Equal(2, Regex.Matches(menu, "CMenuGroup_preloads\\[CMenuGroup_preloads.length\\] = cMenu;").Count);
 
 			string tabs = site.Get("torsavel.lib/dscripts/.default.tabs1.js");
-			Assert.Contains("cTab = new CTab('Second', 'demo_log(\"tab Second\")', '', '10px', '<b>Second tab</b> from an include file: it\\'s \\\"quoted\\\".');", tabs);
+			Assert.Contains("cTab = new CTab('Second', 'demo_log(\\\"tab Second\\\")', '', '10px', '<b>Second tab</b> from an include file: it\\'s \\\"quoted\\\".');", tabs);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 <%@ Page Language="C#" %>
 <%@ Register TagPrefix="tvs" Namespace="TorsaVel.Lib.Controls.CStorage" Assembly="TorsaVel.Lib" %>
 <%@ Import Namespace="System.Configuration" %>
+<%@ Import Namespace="System.Data" %>
 <script runat="server">
 	// CStorage's server side against the stand-in (or, with ?dead=1, a port where nothing listens)
 	void Page_Load(object sender, EventArgs e)
@@ -16,6 +17,13 @@
 		}
 		teststorage.SqlString = Request["sql"];
 		Response.Write("sqlid=" + teststorage.SqlID + "\n");
+		if (Request["value"] != null)
+		{
+			DataTable table = new DataTable();
+			table.Columns.Add("value");
+			table.Rows.Add(Request["value"]);
+			teststorage.write_JS_Datatable(table);
+		}
 		Response.Write("affected=" + teststorage.isAffected(new string[] { "city" }) + "," + teststorage.isAffected(new string[] { "domain", "dscript" }) + "\n");
 		long datecode = teststorage.get_datecode();
 		Response.Write("latest=" + teststorage.isLatestDataTable(datecode));

@@ -142,7 +142,7 @@ namespace TorsaVel.Lib.Controls {
 			Rendering.StartupLibJsFile("CCalendar.Names/English");
 
 			string scriptString				=	"";
-			scriptString					=	scriptString + @"CCalendar_onloads[CCalendar_onloads.length] = 'CCalendar_onload(""" + _id + @""", """ + _onDateUpdate + @""", """ + _onMonthUpdate + @""");'; ";
+			scriptString					=	scriptString + @"CCalendar_onloads[CCalendar_onloads.length] = 'CCalendar_onload(""" + _id + @""", """ + getJSstring(getJSstring(_onDateUpdate)) + @""", """ + getJSstring(getJSstring(_onMonthUpdate)) + @""");'; ";
 			scriptString					=	scriptString + "\r\n";
 
 			Rendering.EndingJsCode(_id + "_onload", scriptString);
@@ -164,7 +164,8 @@ namespace TorsaVel.Lib.Controls {
 			string d4			=	"";
 			string d5			=	"";
 			string d6			=	"";
-			_language			=	"English";
+			if (_language == null)
+				_language		=	"English";
 
 			switch (_language) {
 				case "English":

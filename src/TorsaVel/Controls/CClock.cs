@@ -2,6 +2,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.IO;
+using System.Globalization;
 
 namespace TorsaVel.Lib.Controls
 {
@@ -230,18 +231,18 @@ namespace TorsaVel.Lib.Controls
 			if(sZindex == "")
 				sZindex = "0";
 
-			sw.WriteLine("Clk_pos_width = " + iMid_W + ";");
-			sw.WriteLine("Clk_pos_height = " + iMid_H + ";");
-			sw.WriteLine("Clk_pos_L = " + iMid_L + ";");
-			sw.WriteLine("Clk_pos_T = " + iMid_T + ";");
+			sw.WriteLine("Clk_pos_width = " + iMid_W.ToString(CultureInfo.InvariantCulture) + ";");
+			sw.WriteLine("Clk_pos_height = " + iMid_H.ToString(CultureInfo.InvariantCulture) + ";");
+			sw.WriteLine("Clk_pos_L = " + iMid_L.ToString(CultureInfo.InvariantCulture) + ";");
+			sw.WriteLine("Clk_pos_T = " + iMid_T.ToString(CultureInfo.InvariantCulture) + ";");
 			sw.WriteLine("Clk_image_T = " + pxToVal(getStyleAttribute("top")) + ";");
 			sw.WriteLine("Clk_image_L = " + pxToVal(getStyleAttribute("left")) + ";");
 			sw.WriteLine("Clk_zIndex = " + sZindex + ";");
 			sw.WriteLine("Clk_image = '" + _image + "';");
-			sw.WriteLine("Clk_image_L_offset = " + _image_offset_L.Value + ";");
-			sw.WriteLine("Clk_image_T_offset = " + _image_offset_T.Value + ";");
-			sw.WriteLine("Clk_image_W_offset = " + _image_offset_W.Value + ";");
-			sw.WriteLine("Clk_image_H_offset = " + _image_offset_H.Value + ";");
+			sw.WriteLine("Clk_image_L_offset = " + _image_offset_L.Value.ToString(CultureInfo.InvariantCulture) + ";");
+			sw.WriteLine("Clk_image_T_offset = " + _image_offset_T.Value.ToString(CultureInfo.InvariantCulture) + ";");
+			sw.WriteLine("Clk_image_W_offset = " + _image_offset_W.Value.ToString(CultureInfo.InvariantCulture) + ";");
+			sw.WriteLine("Clk_image_H_offset = " + _image_offset_H.Value.ToString(CultureInfo.InvariantCulture) + ";");
 
 			sw.Close();
 		}

@@ -143,7 +143,7 @@ namespace TorsaVel.Lib.Controls
 			string newline = "\r\n";
 			string s = newline + "CImageBtn_onloads[CImageBtn_onloads.length] = 'onload_CImageBtn(\"" + 
 				this._id + "\", \"" + 
-				this._onclick + "\", " + 
+				getJSstring(getJSstring(this._onclick)) + "\", " + 
 				((this.Enabled==true)?"true":"false") + ", " + 
 				((this._hidden==true)?"true":"false") + ", \"" + 
 				this._Image_MouseOver + "\" , \"" + 
@@ -151,7 +151,7 @@ namespace TorsaVel.Lib.Controls
 				this._Image_Disabled + "\" , \"" + 
 				this._Image_Selected + "\" , " + 
 				((this._selected==true)?"true":"false") + " , \"" + 
-				this._tooltip + "\" );'; ";
+				getJSstring(getJSstring(this._tooltip)) + "\" );'; ";
 			s += "\r\n";
 			Rendering.EndingJsCode( this._id + "_onload", s);
 		}
@@ -161,7 +161,8 @@ namespace TorsaVel.Lib.Controls
 			output.WriteLine("");
 			renderDesignModeStart();  // HTML Element defining the positon
 			output.WriteLine( "\t\t\t<input id='" + _id + "' " + "type='button' " + "style='" + getBackgroundStyle() + getRuntimePosition() + getStyleVisibility() + getStyleDim() + getZindex() + "' " );
-			output.WriteLine( "\t\t\tclass='" + _cssClass + "' value='" + _text + "' />" );
+			output.WriteLine( "\t\t\tclass='" + _cssClass + "' value='" + HttpUtility.HtmlAttributeEncode(_text) + "' />" );
+			renderDesignModeStop();
 		}
 
 		private string getBackgroundStyle()

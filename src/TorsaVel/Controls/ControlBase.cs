@@ -174,6 +174,12 @@ namespace TorsaVel.Lib.Controls
             if (b) return "true"; else return "false";
         }
 
+        /// <summary> Liefert s als Inhalt eines JavaScript-Strings ('...' oder "...") </summary>
+        public string getJSstring(string s)
+        {
+            return System.Web.HttpUtility.JavaScriptStringEncode(s);
+        }
+
         public string getLibJScriptsPath()
         {
             return this.libScriptsPath;
@@ -293,7 +299,7 @@ namespace TorsaVel.Lib.Controls
 		{
 			if(_text.IndexOf("#include") == -1)
 			{
-				return _text;
+				return bTreatQuotes ? getJSstring(_text) : _text;
 			}
 			else
 			{
@@ -301,6 +307,8 @@ namespace TorsaVel.Lib.Controls
 				
 				int iStart = _text.IndexOfAny(new Char[]{'"', '\''})+1;
 				int iEnd = _text.LastIndexOfAny(new Char[]{'"', '\''});
+				if(iEnd < iStart)
+					return "Error: The include file could not be found!";
 
 				string _file = _text.Substring(iStart, iEnd-iStart); // extract file path
 

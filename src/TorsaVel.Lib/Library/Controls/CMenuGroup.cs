@@ -223,7 +223,7 @@ namespace TorsaVel.Lib.Controls
 
         private void WriteMainMenuItem(StreamWriter sw, CMenu_ CMenu)
         {
-            sw.WriteLine("cMenu = new CMenu('" + CMenu.Title + "', '" + CMenu.Action + "', '" + CMenu.ToolTip + "', " + CMenu.Width + ", " + getJSboolean(CMenu.Separator) + ", '" + CMenu.IndicatorType + "', " + getJSboolean(CMenu.IndicatorValue) + ", '" + CMenu.RadioGroup + "');");
+            sw.WriteLine("cMenu = new CMenu('" + getJSstring(CMenu.Title) + "', '" + getJSstring(CMenu.Action) + "', '" + getJSstring(CMenu.ToolTip) + "', " + CMenu.Width + ", " + getJSboolean(CMenu.Separator) + ", '" + CMenu.IndicatorType + "', " + getJSboolean(CMenu.IndicatorValue) + ", '" + getJSstring(CMenu.RadioGroup) + "');");
             sw.WriteLine("CMenuGroup_preloads[CMenuGroup_preloads.length] = cMenu;");
             sw.WriteLine("");
             WriteSubMenuItem(sw, CMenu, "cMenu");
@@ -235,7 +235,7 @@ namespace TorsaVel.Lib.Controls
             int i = 0;
             foreach (CMenu_ cMenu in CMenu.CMenu_s)
             {
-                sw.WriteLine("subcMenu = new CMenu('" + cMenu.Title + "', '" + cMenu.Action + "', '" + cMenu.ToolTip + "', " + cMenu.Width + ", " + getJSboolean(cMenu.Separator) + ", '" + cMenu.IndicatorType + "', " + getJSboolean(cMenu.IndicatorValue) + ", '" + cMenu.RadioGroup + "');");
+                sw.WriteLine("subcMenu = new CMenu('" + getJSstring(cMenu.Title) + "', '" + getJSstring(cMenu.Action) + "', '" + getJSstring(cMenu.ToolTip) + "', " + cMenu.Width + ", " + getJSboolean(cMenu.Separator) + ", '" + cMenu.IndicatorType + "', " + getJSboolean(cMenu.IndicatorValue) + ", '" + getJSstring(cMenu.RadioGroup) + "');");
                 string t = ".cMenuCol[" + i +"]";
                 sw.WriteLine(target + t + " = subcMenu;");
                 sw.WriteLine("");
@@ -346,7 +346,13 @@ namespace TorsaVel.Lib.Controls
             {
                 foreach (EnvDTE.Property property in propeties)
                 {
-                    ProjectPropertiesHashTable.Add(property.Name, property.Value.ToString());
+                    try
+                    {
+                        ProjectPropertiesHashTable.Add(property.Name, property.Value.ToString());
+                    }
+                    catch
+                    {
+                    }
                 }
             }
             catch

@@ -195,7 +195,7 @@ namespace TorsaVel.Lib.Controls.CStorage
             string realtime = (_realtime) ? "true" : "false";
             string interval = _interval.ToString();
 
-            jsCommands += "CStorage_onloads[CStorage_onloads.length] = 'onload_CStorage(\"" + _id + "\", \"" + path + "\", \"" + scriptFile1 + "\", \"" + scriptFile2 + "\", "+ realtime +", "+_interval+", \""+_onload_table+"\" );'; ";
+            jsCommands += "CStorage_onloads[CStorage_onloads.length] = 'onload_CStorage(\"" + _id + "\", \"" + path + "\", \"" + scriptFile1 + "\", \"" + scriptFile2 + "\", "+ realtime +", "+_interval+", \""+getJSstring(getJSstring(_onload_table))+"\" );'; ";
             jsCommands += "\r\n";
 
             Rendering.EndingJsCode(_id + "_onload", jsCommands);
@@ -281,8 +281,7 @@ namespace TorsaVel.Lib.Controls.CStorage
                     if (k > 0) databuffer += " + delim1A + ";
 
                     string value = DataTable.Rows[i][k] + "";
-                    if (value.IndexOf("'") != -1) value = value.Replace("'", @"\'");
-                    databuffer = databuffer + "'" + value + "'";
+                    databuffer = databuffer + "'" + getJSstring(value) + "'";
                 }
                 sw.WriteLine(_id + "_dt.rows[" + i.ToString() + "] = " + databuffer + ";");
             }
@@ -440,9 +439,14 @@ namespace TorsaVel.Lib.Controls.CStorage
             }
             catch
             {
-                string sid = insertDscriptRow(_sqlstring);
-                myConnection.Close();
-                return sid;
+                try
+                {
+                    return insertDscriptRow(_sqlstring);
+                }
+                finally
+                {
+                    myConnection.Close();
+                }
             }
         }
 

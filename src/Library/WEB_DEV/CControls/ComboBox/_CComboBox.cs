@@ -148,6 +148,7 @@ namespace TorsaVel.Lib.Controls
 
 			output.WriteLine("<table id='" + _id + "' border='0' cellspacing='0' cellpadding='0' " + getDim() + " style='border-collapse: collapse; " + getStylePosition() + getStyleVisibility() + getZindex() + "' >");
 
+			output.WriteLine("<tr>");
 			output.WriteLine("<td width='85%' height='" + _height + "' align='center' valign='top' >");
 			output.WriteLine("<input type='text' id='txb" + _id + "' name='txb" + _id + "' onclick=\"CComboBox_onchangeText('" + _id + "');" + _onclick + ";\" class='" + _cssClass + "' style='border:1px solid #C0C0C0; height: " + _height + "; width: 100%' /></td>");
 

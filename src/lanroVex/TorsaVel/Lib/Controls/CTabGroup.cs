@@ -178,7 +178,7 @@ namespace TorsaVel.Lib.Controls
 			if (!WidthInPx)
 				Width = Unit.Percentage(Width.Value);
 
-            string jString = "\tCTabGroupRendering('" + Height + "', '" + Width + "', '" + Action + "');";
+            string jString = "\tCTabGroupRendering('" + Height + "', '" + Width + "', '" + getJSstring(Action) + "');";
 			Rendering.StartupJsCode(_id + ctrlName + scriptCounter, jString);
 			scriptCounter++;
 
@@ -227,7 +227,7 @@ namespace TorsaVel.Lib.Controls
 
         private void WriteTabItem(StreamWriter sw, CTab_ CTab) 
         {
-			sw.WriteLine("cTab = new CTab('" + CTab.Title + "', '" + CTab.Action + "', '" + CTab.ToolTip + "', '" + CTab.Height.ToString() + "', '" + RenderText(CTab.Text, true) + "');");
+			sw.WriteLine("cTab = new CTab('" + getJSstring(CTab.Title) + "', '" + getJSstring(CTab.Action) + "', '" + getJSstring(CTab.ToolTip) + "', '" + CTab.Height.ToString() + "', '" + RenderText(CTab.Text, true) + "');");
 			sw.WriteLine("CTabGroup_preloads[CTabGroup_preloads.length] = cTab;");
 			sw.WriteLine("");
 		}

@@ -132,7 +132,7 @@ namespace TorsaVel.Lib.Controls
 			string callCode = "\r\n";
 			string hidden = (_hidden) ? "true" : "false";
 
-			callCode += "CButtonGroup_onloads[CButtonGroup_onloads.length] = 'onload_CButtonGroup(\"" + _id + "\", \"" + _onclick + "\", " + hidden + ");'; ";
+			callCode += "CButtonGroup_onloads[CButtonGroup_onloads.length] = 'onload_CButtonGroup(\"" + _id + "\", \"" + getJSstring(getJSstring(_onclick)) + "\", " + hidden + ");'; ";
 			callCode += "\r\n";
 
 			Rendering.EndingJsCode( _id + "_onload", callCode);
@@ -149,7 +149,7 @@ namespace TorsaVel.Lib.Controls
 			renderDesignModeStart();
 
 			output.WriteLine("\t\t\t<input id='" + _id + "' type='button' style='" + getRuntimePosition() + getStyleVisibility() + getStyleDim() + getZindex() + "' ");
-			output.WriteLine("\t\t\tclass='" + _cssClass + "' value='" + _text + "' />");
+			output.WriteLine("\t\t\tclass='" + _cssClass + "' value='" + System.Web.HttpUtility.HtmlAttributeEncode(_text) + "' />");
 
 			renderDesignModeStop();
 		}
