@@ -20,8 +20,8 @@ namespace TorsaVel.Lib.Controls {
 		private string _onMonthUpdate;
 
 		public CCalendar() : base () {
-			_width			=	(Unit)200;
-			_height			=	(Unit)200;
+			_width			=	200;
+			_height			=	200;
 			_monthWidth		=	"80";
 			_yearWidth		=	"40";
 			_cellWidth		=	"35";

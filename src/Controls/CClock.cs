@@ -25,7 +25,7 @@ namespace TorsaVel.Lib.Controls
 		{
 			get
 			{
-				return (string)_id;
+				return _id;
 			}
 			set
 			{
@@ -37,7 +37,7 @@ namespace TorsaVel.Lib.Controls
 		{
 			get
 			{
-				return (bool)_hidden;
+				return _hidden;
 			}
 			set
 			{

@@ -31,7 +31,7 @@ namespace TorsaVel.Lib.Controls
 		{
 			get
 			{
-				return (string)_onclick;
+				return _onclick;
 			}
 			set
 			{
@@ -43,7 +43,7 @@ namespace TorsaVel.Lib.Controls
 		{
 			get
 			{
-				return (bool)_hidden;
+				return _hidden;
 			}
 			set
 			{
@@ -56,7 +56,7 @@ namespace TorsaVel.Lib.Controls
 		{
 			get
 			{
-				return (string)_id;
+				return _id;
 			}
 			set
 			{
@@ -66,61 +66,61 @@ namespace TorsaVel.Lib.Controls
 		
 		public string Text
 		{
-			get{return (string)_text;}
+			get{return _text;}
 			set{_text = value;}
 		}
 		
 		public string ToolTip
 		{
-			get{return (string)_tooltip;}
+			get{return _tooltip;}
 			set{_tooltip = value;}
 		}
 		
 		public override Unit Width
 		{
-			get{return (Unit)_width;}
+			get{return _width;}
 			set{_width = value;}
 		}
 		
 		public override Unit Height
 		{
-			get{return (Unit)_height;}
+			get{return _height;}
 			set{_height = value;}
 		}
 		
 		public override string CssClass
 		{
-			get{return (string)_cssClass;}
+			get{return _cssClass;}
 			set{_cssClass = value;}
 		}
 		
 		public string Image_MouseOver
 		{
-			get{return (string)_Image_MouseOver;}
+			get{return _Image_MouseOver;}
 			set{_Image_MouseOver = value;}
 		}
 		
 		public string Image_MouseOut
 		{
-			get{return (string)_Image_MouseOut;}
+			get{return _Image_MouseOut;}
 			set{_Image_MouseOut = value;}
 		}
 		
 		public string Image_Disabled
 		{
-			get{return (string)_Image_Disabled;}
+			get{return _Image_Disabled;}
 			set{_Image_Disabled = value;}
 		}
 		
 		public string Image_Selected
 		{
-			get{return (string)_Image_Selected;}
+			get{return _Image_Selected;}
 			set{_Image_Selected = value;}
 		}
 		
 		public bool Selected
 		{
-			get{return (bool)_selected;}
+			get{return _selected;}
 			set{_selected = value;}
 		}
 

@@ -125,7 +125,7 @@ namespace TorsaVel.Lib.Controls
 			//the Tabs
 			for (i=0; i < _cTabs.Count; i++) 
 			{
-				_cTab = (CTab_)_cTabs[i];
+				_cTab = _cTabs[i];
 				
 				//Display
 				strHTML = strHTML + _cTab.Title + "&nbsp;&nbsp;";
@@ -217,7 +217,7 @@ namespace TorsaVel.Lib.Controls
 			//Write a JavaScript data for all Tabs
 			for (i=0; i < _cTabs.Count; i++) 
 			{
-				_cTab = (CTab_)_cTabs[i];
+				_cTab = _cTabs[i];
 				WriteTabItem(sw, _cTab);
 				sw.WriteLine("");
 			}

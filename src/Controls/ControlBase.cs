@@ -193,7 +193,7 @@ namespace TorsaVel.Lib.Controls
 			{
 				string curr = (string) keys.Current;
 				if(key.ToLower() == curr.ToLower())
-					return (string) this.Attributes.CssStyle[curr];
+					return this.Attributes.CssStyle[curr];
 			}
 
 			return "";
