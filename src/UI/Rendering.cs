@@ -35,8 +35,6 @@ namespace TorsaVel.Lib.UI
 
             for (int i = 0; i < Page.Controls.Count; i++)
             {
-                System.Type type = (Page.Controls[i]).GetType();
-
                 if (Page.Controls[i].GetType().ToString() == "System.Web.UI.HtmlControls.HtmlHead") // head found
                 {
                     aspHead = (System.Web.UI.HtmlControls.HtmlHead)Page.Controls[i];

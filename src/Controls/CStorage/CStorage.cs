@@ -193,7 +193,6 @@ namespace TorsaVel.Lib.Controls.CStorage
             string scriptFile1 = getDScriptDatecodeName() + ".js";
             string scriptFile2 = getDScriptName() + ".js";
             string realtime = (_realtime) ? "true" : "false";
-            string interval = _interval.ToString();
 
             jsCommands += "CStorage_onloads[CStorage_onloads.length] = 'onload_CStorage(\"" + _id + "\", \"" + path + "\", \"" + scriptFile1 + "\", \"" + scriptFile2 + "\", "+ realtime +", "+_interval+", \""+getJSstring(getJSstring(_onload_table))+"\" );'; ";
             jsCommands += "\r\n";
@@ -473,8 +472,7 @@ namespace TorsaVel.Lib.Controls.CStorage
                 
             try
             {
-                long id = (long)sqlComm.ExecuteScalar() + 1;
-                return id;
+                return (long)sqlComm.ExecuteScalar() + 1;
             }
             catch
             {

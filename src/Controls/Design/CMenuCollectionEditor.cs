@@ -17,8 +17,7 @@ namespace TorsaVel.Lib.Controls.Design
 
 		protected override Type[] CreateNewItemTypes()
 		{
-			Type[] types = new Type[] { typeof(CMenu_) };
-			return types;
+			return new Type[] { typeof(CMenu_) };
 		}
 	}
 }
