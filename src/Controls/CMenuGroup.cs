@@ -341,10 +341,10 @@ namespace TorsaVel.Lib.Controls
             EnvDTE.Project myProject = (EnvDTE.Project)arr.GetValue(0);
 
             
-            EnvDTE.Properties propeties = myProject.Properties;
+            EnvDTE.Properties properties = myProject.Properties;
             try
             {
-                foreach (EnvDTE.Property property in propeties)
+                foreach (EnvDTE.Property property in properties)
                 {
                     try
                     {

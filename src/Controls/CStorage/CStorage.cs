@@ -307,7 +307,7 @@ namespace TorsaVel.Lib.Controls.CStorage
             string strSql = "select * from dscript where sql_id = @sql_id";
             SqlDataAdapter myAdapter = new SqlDataAdapter(strSql, myConnection);
             myAdapter.SelectCommand.Parameters.AddWithValue("@sql_id", _sqlid);
-            SqlCommandBuilder mycommadbuilder = new SqlCommandBuilder(myAdapter);
+            SqlCommandBuilder myCommandBuilder = new SqlCommandBuilder(myAdapter);
             myAdapter.Fill(myDataSource);
 
             DataTable dtable = myDataSource.Tables[0];
@@ -356,7 +356,7 @@ namespace TorsaVel.Lib.Controls.CStorage
             string strSql = "select * from dscript where sql_id = @sql_id";
             SqlDataAdapter myAdapter = new SqlDataAdapter(strSql, myConnection);
             myAdapter.SelectCommand.Parameters.AddWithValue("@sql_id", _sqlid);
-            SqlCommandBuilder mycommadbuilder = new SqlCommandBuilder(myAdapter);
+            SqlCommandBuilder myCommandBuilder = new SqlCommandBuilder(myAdapter);
             myAdapter.Fill(myDataSource);
 
             DataTable dtable = myDataSource.Tables[0];
@@ -406,7 +406,7 @@ namespace TorsaVel.Lib.Controls.CStorage
                 myConnection = new SqlConnection(_connectionString);
                 DataSet myDataSource = new DataSet();
                 SqlDataAdapter myAdapter = new SqlDataAdapter("select * from domain where domain_id = 0", myConnection);
-                SqlCommandBuilder mycommadbuilder = new SqlCommandBuilder(myAdapter);
+                SqlCommandBuilder myCommandBuilder = new SqlCommandBuilder(myAdapter);
                 myAdapter.Fill(myDataSource);
 
                 DataTable dtable = myDataSource.Tables[0];
