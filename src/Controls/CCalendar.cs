@@ -149,8 +149,6 @@ namespace TorsaVel.Lib.Controls {
 		}
 
 		private void RenderCalendar() {
-			// 1. script
-
 			output.WriteLine(@"");
 
 			output.WriteLine(@"<script language='javascript'>");
